@@ -1,0 +1,12 @@
+// Stand-in for Prime31's Etcetera plug-in, which no registry serves: showWebPage would open a page
+// inside the app; this one says what it was asked to open.
+public static class EtceteraBinding
+{
+    public static string shown;
+
+    public static void showWebPage(string url, bool showControls)
+    {
+        shown = url;
+        System.Console.WriteLine("EtceteraBinding.showWebPage " + url);
+    }
+}
