@@ -116,7 +116,7 @@ public class GetIndexNewsList : MonoBehaviour
 
         // Page numbers are 1-based, so the request uses Int_PageCount + 1.
         WWW WWW_GetNewsListJsonData = new WWW(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=news_list_json")))));
-        print(((((((Str_MainJSON_URL + "?page=") + (Int_PageCount + 1)) + "&mod=news_list_json")))));
+        print(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=news_list_json")))));
         yield return WWW_GetNewsListJsonData;
         // Any non-empty error shows the network notice and keeps the page count unchanged.
         if (WWW_GetNewsListJsonData.isDone && string.IsNullOrEmpty(WWW_GetNewsListJsonData.error))

@@ -68,12 +68,10 @@ public class GetIndexTuPianList : MonoBehaviour
                 }
             }
 
-            // Near the bottom the hint hides and any armed refresh is disarmed, unlike the other
-            // lists.
+            // Near the bottom the hint hides; an armed refresh stays armed, as in the other lists.
             if (UI_ListScroll.scrollValue <= 0.12f)
             {
                 Obj_XiaLaShuaXin.SetActive(false);
-                Bool_RefreshData = false;
             }
 
 

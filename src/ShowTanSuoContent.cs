@@ -76,7 +76,7 @@ public class ShowTanSuoContent : MonoBehaviour {
 		
 		WWW WWW_NewsContentData = new WWW(ClickTanSuoItemToContent.Str_NewsItemContentURL);
 			
-		print(ClickNewItemToContent.Str_NewsItemContentURL);
+		print(ClickTanSuoItemToContent.Str_NewsItemContentURL);
 			
 		yield return WWW_NewsContentData;
 		
