@@ -117,13 +117,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Turns by the given degrees; the angles it has turned are kept between 0 and 360.</summary>
+        /// <summary>Turns by the given degrees; localEulerAngles keeps all that it has turned.</summary>
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            localEulerAngles = new Vector3(Turn(localEulerAngles.x, xAngle), Turn(localEulerAngles.y, yAngle), Turn(localEulerAngles.z, zAngle));
+            localEulerAngles = new Vector3(localEulerAngles.x + xAngle, localEulerAngles.y + yAngle, localEulerAngles.z + zAngle);
         }
-
-        static float Turn(float angle, float by) => ((angle + by) % 360 + 360) % 360;
 
         /// <summary>The children as they are now, so a caller may destroy them while it goes through them.</summary>
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
