@@ -18,9 +18,7 @@ namespace Tests
 
         public Service()
         {
-            var start = Player.Dotnet("Server.dll --urls http://127.0.0.1:" + Port);
-            start.Environment["Logging__LogLevel__Default"] = "Warning";
-            process = Process.Start(start);
+            process = Process.Start(Player.Dotnet("Server.dll --Logging:LogLevel:Default=Warning --urls http://127.0.0.1:" + Port));
             for (var waited = 0; !Listening(Port); waited += 100)
             {
                 Assert.True(waited < 30000, "the web service did not start");
