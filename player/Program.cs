@@ -235,8 +235,9 @@ class Scene
             what += " \"" + label.text?.Replace("\n", "\\n") + "\"";
         if (o.GetComponent("UITexture") is UITexture texture)
             what += " texture " + (texture.mainTexture?.name ?? "none");
-        if (buttons.Contains(o))
-            what += " [tap " + (buttons.IndexOf(o) + 1) + "]";
+        var number = buttons.IndexOf(o) + 1;
+        if (number > 0)
+            what += " [tap " + number + "]";
         return what;
     }
 

@@ -189,7 +189,10 @@ namespace UnityEngine
                 more = false;
             }
             if (!more)
+            {
                 routines.Remove(routine);
+                return;
+            }
             routine.wait = routine.body.Current;
             routine.since = frame;
             if (routine.wait is WaitForSeconds delay)
