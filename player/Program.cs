@@ -5,7 +5,7 @@
 //   tap N        OnClick on the N-th entry (or picture cell) of the list on screen
 //   close PAGE   deactivates a page, as a back button does beside an Only* message
 //   scroll V     sets the scroll value of the list on screen
-//   pull         drags the list on screen down for a frame and lets it go
+//   pull [DEPTH] drags the list on screen down by DEPTH (250 if left out) for a frame and lets it go
 //   show         prints the active pages and what they show
 // After each command, frames run until no coroutine is waiting (at most 10 s).
 using System;
@@ -172,7 +172,7 @@ class Scene
                 break;
             case "pull":
                 var rest = list.panel.transform.localPosition;
-                list.panel.transform.localPosition = new Vector3(0, -150, 0);
+                list.panel.transform.localPosition = new Vector3(0, -(argument == "" ? 250 : float.Parse(argument, CultureInfo.InvariantCulture)), 0);
                 list.bar.alpha = 1;
                 list.bar.scrollValue = 0;
                 PlayerLoop.RunFrame();

@@ -54,7 +54,7 @@ public class GetIndexNewsList : MonoBehaviour
                 StartCoroutine(Call_Get_New_List());
             }
             //更新数据
-            if (Obj_UIPanel.transform.localPosition.y >= -200 && UI_ListScroll.alpha == 1)
+            if (Obj_UIPanel.transform.localPosition.y <= -200 && UI_ListScroll.alpha == 1)
             {
                 Obj_ShiFangHouShuaXin.SetActive(true);
                 Obj_XiaLaShuaXin.SetActive(false);
@@ -99,6 +99,7 @@ public class GetIndexNewsList : MonoBehaviour
                 // Page count resets so the reload starts at page 1 and the big picture entry is
                 // rebuilt.
                 Int_PageCount = 0;
+                StopAllCoroutines();
                 StartCoroutine(Call_Get_New_List());
                 Bool_RefreshData = false;
             }

@@ -51,7 +51,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                 StartCoroutine(Call_Get_New_List());
             }
             //更新数据
-            if (Obj_UIPanel.transform.localPosition.y >= -200 && UI_ListScroll.alpha == 1)
+            if (Obj_UIPanel.transform.localPosition.y <= -200 && UI_ListScroll.alpha == 1)
             {
                 Obj_ShiFangHouShuaXin.SetActive(true);
                 Obj_XiaLaShuaXin.SetActive(false);
@@ -93,6 +93,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                     Destroy(obj.gameObject);
                 }
                 Int_PageCount = 0;
+                StopAllCoroutines();
                 StartCoroutine(Call_Get_New_List());
                 Bool_RefreshData = false;
             }

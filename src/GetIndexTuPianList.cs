@@ -43,7 +43,7 @@ public class GetIndexTuPianList : MonoBehaviour
                 StartCoroutine(Call_Get_TuPianList());
             }
             //更新数据
-            if (Obj_UIPanel.transform.localPosition.y >= -200 && UI_ListScroll.alpha == 1)
+            if (Obj_UIPanel.transform.localPosition.y <= -200 && UI_ListScroll.alpha == 1)
             {
                 Obj_ShiFangHouShuaXin.SetActive(true);
                 Obj_XiaLaShuaXin.SetActive(false);
@@ -86,6 +86,7 @@ public class GetIndexTuPianList : MonoBehaviour
                     Destroy(obj.gameObject);
                 }
                 Int_PageCount = 0;
+                StopAllCoroutines();
                 StartCoroutine(Call_Get_TuPianList());
             }
         }

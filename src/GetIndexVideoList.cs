@@ -61,7 +61,7 @@ public class GetIndexVideoList : MonoBehaviour {
 		
 		// Panel dragged down past -200 while the bar is visible arms the refresh and shows the
 		// release prompt.
-		if(Obj_UIPanel.transform.localPosition.y >= -200f && UI_ListScroll.alpha == 1){
+		if(Obj_UIPanel.transform.localPosition.y <= -200f && UI_ListScroll.alpha == 1){
 			
 			Obj_ShiFangHouShuaXin.SetActive(true);
 			Obj_XiaLaShuaXin.SetActive(false);
@@ -100,6 +100,7 @@ public class GetIndexVideoList : MonoBehaviour {
 			// top again.
 			Int_PageCount = 0;
 			
+			StopAllCoroutines();
 			StartCoroutine("Call_Get_New_List");
 			
 			Bool_RefreshData = false;

@@ -83,6 +83,12 @@ namespace Tests
             Assert.Equal("y 0 texture " + Site + "upload/moon_show.png \"How stars are b...\" [tap 1]", entries[0]);
             Assert.Equal("y -2.0873 texture " + Site + "upload/sun_sl.png \"Northern lights\" \"A night of green curtains, sped up.\" [tap 6]", entries[5]);
             Assert.Equal(new[] { "0", "-0.61", "-0.9793", "-1.3486", "-1.718", "-2.0873" }, entries.Select(e => e.Split(' ')[1]));
+            // A pull as the list opens stops the load that it starts, so each entry comes once; a pull short of 200
+            // reloads nothing, so the spinner stays still, and one past it reloads.
+            var pulled = Play("send Call_GoTo_Page_Index", "send Call_GoTo_Page_Video", "pull", "show", "pull 150", "show", "pull", "show");
+            Assert.Equal(entries.Concat(entries).Concat(entries), Entries(pulled));
+            var angles = Angles(pulled);
+            Assert.True(angles[0] == angles[1] && angles[1] > angles[2], string.Join(" ", angles));
         }
 
         [Fact]
@@ -119,7 +125,7 @@ namespace Tests
         [Fact]
         public void Loading_spinner_turns_while_it_shows()
         {
-            var angles = Lines(Play(News, "show", "send Call_GoTo_Page_Index", "show"), "  Loading ").Select(line => int.Parse(line.Split(' ')[5])).ToArray();
+            var angles = Angles(Play(News, "show", "send Call_GoTo_Page_Index", "show"));
             Assert.Equal(2, angles.Length);
             Assert.True(angles[0] < 0 && angles[0] % 6 == 0, "turned " + angles[0]);
             Assert.Equal(angles[0], angles[1]);

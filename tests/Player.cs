@@ -92,5 +92,9 @@ namespace Tests
 
         protected static string[] Lines(string output, string prefix) =>
             output.Split('\n').Where(line => line.StartsWith(prefix)).ToArray();
+
+        /// <summary>The angles of the loading spinner that show prints.</summary>
+        protected static int[] Angles(string output) =>
+            Lines(output, "  Loading ").Select(line => int.Parse(line.Split(' ')[5])).ToArray();
     }
 }

@@ -23,8 +23,9 @@ namespace Tests
         }
 
         [Fact]
-        public void A_pull_reloads_page_one_of_the_news_list_and_the_picture_grid()
+        public void A_pull_past_200_reloads_page_one_of_the_news_list_and_the_picture_grid()
         {
+            Assert.Single(Lines(Play(News, "pull 150"), Site + "index.php?page=1&mod=news_list_json"));
             var news = Play(News, "pull", "show");
             Assert.Equal(2, Lines(news, Site + "index.php?page=1&mod=news_list_json").Length);
             Assert.Equal(12, Entries(news).Length);

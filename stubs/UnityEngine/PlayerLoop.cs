@@ -111,8 +111,10 @@ namespace UnityEngine
         static void Disable(MonoBehaviour behaviour)
         {
             behaviour.enabled = false;
-            routines.RemoveAll(r => r.owner == behaviour);
+            StopCoroutines(behaviour);
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
         internal static void Destroy(GameObject o) => doomed.Add(o);
 

@@ -38,6 +38,8 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)PlayerLoop.Call(this, methodName));
 
+        public void StopAllCoroutines() => PlayerLoop.StopCoroutines(this);
+
         public static void print(object message) => Console.WriteLine(message);
     }
 
