@@ -2,11 +2,8 @@
 // inside the app; this one says what it was asked to open.
 public static class EtceteraBinding
 {
-    public static string shown;
-
     public static void showWebPage(string url, bool showControls)
     {
-        shown = url;
         System.Console.WriteLine("EtceteraBinding.showWebPage " + url);
     }
 }

@@ -79,13 +79,13 @@ namespace Tests
         [Fact]
         public void Video_list_shows_its_entries_with_its_own_spacing()
         {
-            var entries = Entries(Play(new[] { "send Call_GoTo_Page_Index", "send Call_GoTo_Page_Video", "scroll 0.5", "show" }));
+            var entries = Entries(Play(Video, "show"));
             Assert.Equal("y 0 texture " + Site + "upload/moon_show.png \"How stars are b...\" [tap 1]", entries[0]);
             Assert.Equal("y -2.0873 texture " + Site + "upload/sun_sl.png \"Northern lights\" \"A night of green curtains, sped up.\" [tap 6]", entries[5]);
             Assert.Equal(new[] { "0", "-0.61", "-0.9793", "-1.3486", "-1.718", "-2.0873" }, entries.Select(e => e.Split(' ')[1]));
             // A pull as the list opens stops the load that it starts, so each entry comes once; a pull short of 200
             // reloads nothing, so the spinner stays still, and one past it reloads.
-            var pulled = Play("send Call_GoTo_Page_Index", "send Call_GoTo_Page_Video", "pull", "show", "pull 150", "show", "pull", "show");
+            var pulled = Play(Video.Take(2), "pull", "show", "pull 150", "show", "pull", "show");
             Assert.Equal(entries.Concat(entries).Concat(entries), Entries(pulled));
             var angles = Angles(pulled);
             Assert.True(angles[0] == angles[1] && angles[1] > angles[2], string.Join(" ", angles));
@@ -94,7 +94,7 @@ namespace Tests
         [Fact]
         public void Tapping_a_video_plays_its_link()
         {
-            var output = Play("send Call_GoTo_Page_Index", "send Call_GoTo_Page_Video", "scroll 0.5", "tap 2", "tap 1");
+            var output = Play(Video, "tap 2", "tap 1");
             Assert.Equal(new[] { "Handheld.PlayFullScreenMovie " + Site + "video/v2.mp4", "Handheld.PlayFullScreenMovie " + Site + "video/v1.mp4" },
                 Lines(output, "Handheld."));
         }

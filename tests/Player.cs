@@ -53,6 +53,7 @@ namespace Tests
         protected static readonly string[] News = { "send Call_GoTo_Page_Index", "send Call_GoTo_Page_ZiXun", "scroll 0.5" };
         protected static readonly string[] TanSuo = { "send Call_GoTo_Page_Index", "send Call_GoTo_Page_TanSuo", "scroll 0.5" };
         protected static readonly string[] TuPian = { "send Call_GoTo_Page_Index", "send Call_GoTo_Page_TuPian", "scroll 0.5" };
+        protected static readonly string[] Video = { "send Call_GoTo_Page_Index", "send Call_GoTo_Page_Video", "scroll 0.5" };
         readonly int port;
 
         protected Player(Service service) => port = service.Port;

@@ -86,14 +86,8 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => PlayerLoop.SendMessage(this, methodName);
 
-        /// <summary>An active object by its name, or by a path such as "A/B".</summary>
-        public static GameObject Find(string name)
-        {
-            var path = name.Split('/');
-            return PlayerLoop.objects.FirstOrDefault(o => o.activeInHierarchy && o.IsAt(path, path.Length - 1));
-        }
-
-        bool IsAt(string[] path, int index) => name == path[index] && (index == 0 || transform.parent != null && transform.parent.gameObject.IsAt(path, index - 1));
+        /// <summary>An active object by its name.</summary>
+        public static GameObject Find(string name) => PlayerLoop.objects.FirstOrDefault(o => o.activeInHierarchy && o.name == name);
 
         internal IEnumerable<GameObject> Tree() => new[] { this }.Concat(transform.children.ToArray().SelectMany(c => c.gameObject.Tree()));
     }
@@ -241,11 +235,8 @@ namespace UnityEngine
     /// <summary>The phone's video player: says what it was asked to play.</summary>
     public static class Handheld
     {
-        public static string played;
-
         public static void PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode)
         {
-            played = path;
             Console.WriteLine("Handheld.PlayFullScreenMovie " + path);
         }
     }
@@ -253,11 +244,8 @@ namespace UnityEngine
     /// <summary>The phone's browser and app store: says what it was asked to open.</summary>
     public static class Application
     {
-        public static string opened;
-
         public static void OpenURL(string url)
         {
-            opened = url;
             Console.WriteLine("Application.OpenURL " + url);
         }
     }
