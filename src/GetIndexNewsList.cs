@@ -25,7 +25,7 @@ public class GetIndexNewsList : MonoBehaviour
     public GameObject Obj_NetworkError;
     float Flo_ItemHeight;
     float Flo_BigPicHeight;
-    float Int_FirstItemHeight;
+    float Flo_FirstItemHeight;
     public GetIndexNewsList()
     {
         // Local Y step per row and height of the top big picture; negative because rows stack
@@ -134,9 +134,9 @@ public class GetIndexNewsList : MonoBehaviour
                 // Y offset of a page's first row. Page 1: -0.635 - (-0.28) = -0.355; page 2:
                 // -0.355 + (-0.28 * 5) = -1.755, five rows further down.
                 if ((Int_PageCount + 1) == 1)
-                    Int_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight;
+                    Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight;
                 else
-                    Int_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
+                    Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
 
 
                 var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(((Arr_NewsList_Text[Int_ListCount].ToString())));
@@ -162,7 +162,7 @@ public class GetIndexNewsList : MonoBehaviour
                     Obj_NewListItem.transform.parent = this.Obj_NewsListParent.transform;
                     // Row Y is the page offset plus one step per index; on page 1, index 1 lands
                     // at -0.355 - 0.28 = -0.635.
-                    Obj_NewListItem.transform.localPosition = new Vector3(0, Int_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
+                    Obj_NewListItem.transform.localPosition = new Vector3(0, Flo_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
                     Obj_NewListItem.transform.localScale = Vector3.one;
 
                     Newslist_ItemSetValue Js_Newslist_ItemSetValue = ((Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue));

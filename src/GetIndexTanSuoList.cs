@@ -25,7 +25,7 @@ public class GetIndexTanSuoList : MonoBehaviour
     public GameObject Obj_NetworkError;
     float Flo_BigPicHeight;
     float Flo_ItemHeight;
-    float Int_FirstItemHeight;
+    float Flo_FirstItemHeight;
     public GetIndexTanSuoList()
     {
         // Spacing for this list's prefabs: big picture height and the negative Y step per row.
@@ -119,9 +119,9 @@ public class GetIndexTanSuoList : MonoBehaviour
                 // First row offset per page. Page 1: -0.65 + 0.3693159 = -0.2806841; each later
                 // page moves five row steps further down.
                 if ((Int_PageCount + 1) == 1)
-                    Int_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight;
+                    Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight;
                 else
-                    Int_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
+                    Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
 
 
                 var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(((Arr_NewsList_Text[Int_ListCount].ToString())));
@@ -144,7 +144,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                     var Obj_NewListItem = Instantiate(this.UI_NewsList_Item) as GameObject;
                     Obj_NewListItem.SetActive(true);
                     Obj_NewListItem.transform.parent = this.Obj_NewsListParent.transform;
-                    Obj_NewListItem.transform.localPosition = new Vector3(0, Int_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
+                    Obj_NewListItem.transform.localPosition = new Vector3(0, Flo_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
                     Obj_NewListItem.transform.localScale = Vector3.one;
 
                     Newslist_ItemSetValue Js_Newslist_ItemSetValue = ((Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue));

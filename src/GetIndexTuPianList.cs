@@ -132,13 +132,13 @@ public class GetIndexTuPianList : MonoBehaviour
 
                     // Each row prefab holds two value components; index 0 receives the odd-index
                     // picture and index 1 the even-index one.
-                    var Js_Newslist_ItemSetValue = Obj_NewsList_BigPic.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
+                    var Js_TuPianlist_BigpicSetValue = Obj_NewsList_BigPic.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
 
-                    (((Js_Newslist_ItemSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_OnePicURL);
-                    (((Js_Newslist_ItemSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_OnePic_Title;
+                    (((Js_TuPianlist_BigpicSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_OnePicURL);
+                    (((Js_TuPianlist_BigpicSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_OnePic_Title;
 
-                    (((Js_Newslist_ItemSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
-                    (((Js_Newslist_ItemSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
+                    (((Js_TuPianlist_BigpicSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
+                    (((Js_TuPianlist_BigpicSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
 
                 }
                 // An odd count leaves the last entry unpaired; it gets its own row with only slot
@@ -150,11 +150,11 @@ public class GetIndexTuPianList : MonoBehaviour
                     Obj_NewsList_BigPic_SingleItem.transform.parent = this.Obj_NewsListParent.transform;
                     Obj_NewsList_BigPic_SingleItem.transform.localPosition = new Vector3(0, -0.6747521f * (Int_ListCount / 2) + Int_PageCount * -0.6747521f * 3, 0);
                     Obj_NewsList_BigPic_SingleItem.transform.localScale = Vector3.one;
-                    var Js_Newslist_ItemSetValue_SingleItem = Obj_NewsList_BigPic_SingleItem.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
+                    var Js_TuPianlist_BigpicSetValue_SingleItem = Obj_NewsList_BigPic_SingleItem.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
 
-                    (((Js_Newslist_ItemSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
-                    (((Js_Newslist_ItemSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
-                    Destroy(Js_Newslist_ItemSetValue_SingleItem[0].gameObject);
+                    (((Js_TuPianlist_BigpicSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
+                    (((Js_TuPianlist_BigpicSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
+                    Destroy(Js_TuPianlist_BigpicSetValue_SingleItem[0].gameObject);
                 }
                 Int_ListCount++;
             }

@@ -29,7 +29,7 @@ public class GetIndexVideoList : MonoBehaviour {
 	
 	public GameObject Obj_NetworkError;
 	
-	private float Int_FirstItemHeight;
+	private float Flo_FirstItemHeight;
 	
 	// Use this for initialization
 	void Start () {
@@ -138,11 +138,11 @@ public class GetIndexVideoList : MonoBehaviour {
 				
 					// Page 1 starts at -0.2406876; each later page is shifted by -1.8465796, e.g.
 					// page 3 starts at -0.2406876 + 2 * -1.8465796 = -3.9338468.
-					Int_FirstItemHeight = -0.2406876f;
+					Flo_FirstItemHeight = -0.2406876f;
 				
 				}else{
 					
-					Int_FirstItemHeight = -0.2406876f+((Int_PageCount+1 -1)*(-1.8465796f));
+					Flo_FirstItemHeight = -0.2406876f+((Int_PageCount+1 -1)*(-1.8465796f));
 					
 				}
 			
@@ -169,7 +169,7 @@ public class GetIndexVideoList : MonoBehaviour {
 					GameObject Obj_NewListItem = Instantiate(UI_NewsList_Item) as GameObject;
 					Obj_NewListItem.SetActive(true);
 					Obj_NewListItem.transform.parent = Obj_NewsListParent.transform;
-					Obj_NewListItem.transform.localPosition = new Vector3(0,Int_FirstItemHeight+(-0.3693159f*Int_ListCount),0);	
+					Obj_NewListItem.transform.localPosition = new Vector3(0,Flo_FirstItemHeight+(-0.3693159f*Int_ListCount),0);	
 					Obj_NewListItem.transform.localScale = Vector3.one;
 				
 					Newslist_ItemSetValue Js_Newslist_ItemSetValue = Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue;
