@@ -29,13 +29,13 @@ public class ClickNewItemToContent : MonoBehaviour
         // the flag must match the parent prefab.
         if (Bool_IsTopBigPicItem)
         {
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue)).Str_NewsItemContentURL;
-            Str_NewsItemPicURL = ((transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue)).Str_BigPicURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue).Str_NewsItemContentURL;
+            Str_NewsItemPicURL = (transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue).Str_BigPicURL;
         }
         else
         {
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue)).Str_NewsItemContentURL;
-            Str_NewsItemPicURL = ((transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue)).Str_PreviewURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue).Str_NewsItemContentURL;
+            Str_NewsItemPicURL = (transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue).Str_PreviewURL;
         }
         // Opens the content page only after both statics are set, so that page sees this entry's
         // values.

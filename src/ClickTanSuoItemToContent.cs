@@ -29,13 +29,13 @@ public class ClickTanSuoItemToContent : MonoBehaviour
         // different value components.
         if (Bool_IsTopBigPicItem)
         {
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue)).Str_NewsItemContentURL;
-            Str_NewsItemPicURL = ((transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue)).Str_BigPicURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue).Str_NewsItemContentURL;
+            Str_NewsItemPicURL = (transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue).Str_BigPicURL;
         }
         else
         {
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue)).Str_NewsItemContentURL;
-            Str_NewsItemPicURL = ((transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue)).Str_PreviewURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue).Str_NewsItemContentURL;
+            Str_NewsItemPicURL = (transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue).Str_PreviewURL;
         }
         // Sent after the statics are written so the TanSuo content page reads this entry.
         GameObject.Find("Scripts").SendMessage("Call_GoTo_Page_TanSuo_Content");

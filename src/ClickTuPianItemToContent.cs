@@ -21,8 +21,8 @@ public class ClickTuPianItemToContent : MonoBehaviour
     public virtual void OnClick()
     {
         // The value component sits on the parent of the clicked object, one per cell.
-        Str_Show_TuPian_URL = ((transform.parent.gameObject.GetComponent("TuPianlist_BigpicSetValue") as TuPianlist_BigpicSetValue)).Str_BigPicURL;
-        Str_Show_TuPian_Title = ((transform.parent.gameObject.GetComponent("TuPianlist_BigpicSetValue") as TuPianlist_BigpicSetValue)).Str_BigPic_Title;
+        Str_Show_TuPian_URL = (transform.parent.gameObject.GetComponent("TuPianlist_BigpicSetValue") as TuPianlist_BigpicSetValue).Str_BigPicURL;
+        Str_Show_TuPian_Title = (transform.parent.gameObject.GetComponent("TuPianlist_BigpicSetValue") as TuPianlist_BigpicSetValue).Str_BigPic_Title;
         // Sent last so the picture page reads the values just stored.
         GameObject.Find("Scripts").SendMessage("Call_GoTo_Page_TuPian_Content");
     }

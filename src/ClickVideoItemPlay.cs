@@ -21,9 +21,9 @@ public class ClickVideoItemPlay : MonoBehaviour
         // The big picture entry and the rows keep the link on different components, so the flag
         // picks the one on the parent.
         if (Bool_IsTopBigPicItem)
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue)).Str_NewsItemContentURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue).Str_NewsItemContentURL;
         else
-            Str_NewsItemContentURL = ((transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue)).Str_NewsItemContentURL;
+            Str_NewsItemContentURL = (transform.parent.gameObject.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue).Str_NewsItemContentURL;
 
         print(Boo.Lang.Runtime.RuntimeServices.op_Addition("play video:", Str_NewsItemContentURL));
 

@@ -90,10 +90,8 @@ public class GetIndexNewsList : MonoBehaviour
             // Refresh runs once the armed pull is released and the bar fades back at the top.
             if (UI_ListScroll.scrollValue == 0 && UI_ListScroll.alpha < 0.5f && Bool_RefreshData)
             {
-                var _i = Obj_NewsListParent.transform.GetEnumerator();
-                while (_i.MoveNext())
+                foreach (Transform obj in Obj_NewsListParent.transform)
                 {
-                    var obj = ((_i.Current) as Transform);
                     Destroy(obj.gameObject);
                 }
                 // Page count resets so the reload starts at page 1 and the big picture entry is
@@ -116,8 +114,8 @@ public class GetIndexNewsList : MonoBehaviour
         Obj_NetworkError.SetActive(false);
 
         // Page numbers are 1-based, so the request uses Int_PageCount + 1.
-        WWW WWW_GetNewsListJsonData = new WWW(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=news_list_json")))));
-        print(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=news_list_json")))));
+        WWW WWW_GetNewsListJsonData = new WWW(Str_MainJSON_URL + "index.php?page=" + (Int_PageCount + 1) + "&mod=news_list_json");
+        print(Str_MainJSON_URL + "index.php?page=" + (Int_PageCount + 1) + "&mod=news_list_json");
         yield return WWW_GetNewsListJsonData;
         // Any non-empty error shows the network notice and keeps the page count unchanged.
         if (WWW_GetNewsListJsonData.isDone && string.IsNullOrEmpty(WWW_GetNewsListJsonData.error))
@@ -139,7 +137,7 @@ public class GetIndexNewsList : MonoBehaviour
                     Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
 
 
-                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(((Arr_NewsList_Text[Int_ListCount].ToString())));
+                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(Arr_NewsList_Text[Int_ListCount].ToString());
 
                 // Only the first entry of page 1 becomes the big picture at the origin; every
                 // other entry is a row.
@@ -150,7 +148,7 @@ public class GetIndexNewsList : MonoBehaviour
                     Obj_NewsListBigPic.transform.parent = this.Obj_NewsListParent.transform;
                     Obj_NewsListBigPic.transform.localPosition = Vector3.zero;
                     Obj_NewsListBigPic.transform.localScale = Vector3.one;
-                    Newslist_BigpicSetValue Js_Newslist_BigpicSetValue = ((Obj_NewsListBigPic.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue));
+                    Newslist_BigpicSetValue Js_Newslist_BigpicSetValue = Obj_NewsListBigPic.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue;
                     Js_Newslist_BigpicSetValue.Str_Title = JSON_ItemNews.GetString("news_title");
                     Js_Newslist_BigpicSetValue.Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Str_MainJSON_URL, JSON_ItemNews.GetString("news_logo"));
                     Js_Newslist_BigpicSetValue.Str_NewsItemContentURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Str_MainJSON_URL, "index.php"), JSON_ItemNews.GetString("news_link"));
@@ -165,7 +163,7 @@ public class GetIndexNewsList : MonoBehaviour
                     Obj_NewListItem.transform.localPosition = new Vector3(0, Flo_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
                     Obj_NewListItem.transform.localScale = Vector3.one;
 
-                    Newslist_ItemSetValue Js_Newslist_ItemSetValue = ((Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue));
+                    Newslist_ItemSetValue Js_Newslist_ItemSetValue = Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue;
                     Js_Newslist_ItemSetValue.Str_Title = JSON_ItemNews.GetString("news_title");
                     Js_Newslist_ItemSetValue.Str_PreContent = JSON_ItemNews.GetString("news_preview");
                     Js_Newslist_ItemSetValue.Str_PreviewURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, JSON_ItemNews.GetString("news_logo"));
@@ -186,7 +184,7 @@ public class GetIndexNewsList : MonoBehaviour
         else
         {
             Obj_NetworkError.SetActive(true);
-            print(((WWW_GetNewsListJsonData.error)));
+            print(WWW_GetNewsListJsonData.error);
         }
         // Hints are hidden on both success and failure.
         Obj_ZhengZaiJiaZai.SetActive(false);

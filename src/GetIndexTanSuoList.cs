@@ -86,10 +86,8 @@ public class GetIndexTanSuoList : MonoBehaviour
             // page 1 reloaded.
             if (UI_ListScroll.scrollValue == 0 && UI_ListScroll.alpha < 0.5f && Bool_RefreshData)
             {
-                var _i = Obj_NewsListParent.transform.GetEnumerator();
-                while (_i.MoveNext())
+                foreach (Transform obj in Obj_NewsListParent.transform)
                 {
-                    var obj = ((_i.Current) as Transform);
                     Destroy(obj.gameObject);
                 }
                 Int_PageCount = 0;
@@ -104,7 +102,7 @@ public class GetIndexTanSuoList : MonoBehaviour
         Obj_ZhengZaiJiaZai.SetActive(true);
         Obj_NetworkError.SetActive(false);
         // Page numbers are 1-based; the mod value selects the TanSuo feed.
-        WWW WWW_GetNewsListJsonData = new WWW(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=tansuo_list_json")))));
+        WWW WWW_GetNewsListJsonData = new WWW(Str_MainJSON_URL + "index.php?page=" + (Int_PageCount + 1) + "&mod=tansuo_list_json");
         yield return WWW_GetNewsListJsonData;
         if (WWW_GetNewsListJsonData.isDone && string.IsNullOrEmpty(WWW_GetNewsListJsonData.error))
         {
@@ -124,7 +122,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                     Flo_FirstItemHeight = Flo_BigPicHeight - Flo_ItemHeight + Flo_ItemHeight * 5 * (Int_PageCount + 1 - 1);
 
 
-                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(((Arr_NewsList_Text[Int_ListCount].ToString())));
+                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(Arr_NewsList_Text[Int_ListCount].ToString());
 
                 // The first entry of page 1 becomes the big picture at the origin.
                 if ((Int_PageCount + 1) == 1 && Int_ListCount == 0)
@@ -134,7 +132,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                     Obj_NewsListBigPic.transform.parent = this.Obj_NewsListParent.transform;
                     Obj_NewsListBigPic.transform.localPosition = Vector3.zero;
                     Obj_NewsListBigPic.transform.localScale = Vector3.one;
-                    Newslist_BigpicSetValue Js_Newslist_BigpicSetValue = ((Obj_NewsListBigPic.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue));
+                    Newslist_BigpicSetValue Js_Newslist_BigpicSetValue = Obj_NewsListBigPic.GetComponent("Newslist_BigpicSetValue") as Newslist_BigpicSetValue;
                     Js_Newslist_BigpicSetValue.Str_Title = JSON_ItemNews.GetString("tansuo_title");
                     Js_Newslist_BigpicSetValue.Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Str_MainJSON_URL, JSON_ItemNews.GetString("tansuo_logo"));
                     Js_Newslist_BigpicSetValue.Str_NewsItemContentURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Str_MainJSON_URL, "index.php"), JSON_ItemNews.GetString("tansuo_link"));
@@ -147,7 +145,7 @@ public class GetIndexTanSuoList : MonoBehaviour
                     Obj_NewListItem.transform.localPosition = new Vector3(0, Flo_FirstItemHeight + Flo_ItemHeight * Int_ListCount, 0);
                     Obj_NewListItem.transform.localScale = Vector3.one;
 
-                    Newslist_ItemSetValue Js_Newslist_ItemSetValue = ((Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue));
+                    Newslist_ItemSetValue Js_Newslist_ItemSetValue = Obj_NewListItem.GetComponent("Newslist_ItemSetValue") as Newslist_ItemSetValue;
                     Js_Newslist_ItemSetValue.Str_Title = JSON_ItemNews.GetString("tansuo_title");
                     Js_Newslist_ItemSetValue.Str_PreContent = JSON_ItemNews.GetString("tansuo_preview");
                     Js_Newslist_ItemSetValue.Str_PreviewURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, JSON_ItemNews.GetString("tansuo_logo"));

@@ -79,10 +79,8 @@ public class GetIndexTuPianList : MonoBehaviour
             {
                 // Disarmed before the reload so it runs once per release.
                 Bool_RefreshData = false;
-                var _i = Obj_NewsListParent.transform.GetEnumerator();
-                while (_i.MoveNext())
+                foreach (Transform obj in Obj_NewsListParent.transform)
                 {
-                    var obj = ((_i.Current) as Transform);
                     Destroy(obj.gameObject);
                 }
                 Int_PageCount = 0;
@@ -95,8 +93,8 @@ public class GetIndexTuPianList : MonoBehaviour
     {
         Obj_ZhengZaiJiaZai.SetActive(true);
         Obj_NetworkError.SetActive(false);
-        WWW WWW_GetNewsListJsonData = new WWW(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=tupian_list_json")))));
-        print(((((((Str_MainJSON_URL + "index.php?page=") + (Int_PageCount + 1)) + "&mod=tupian_list_json")))));
+        WWW WWW_GetNewsListJsonData = new WWW(Str_MainJSON_URL + "index.php?page=" + (Int_PageCount + 1) + "&mod=tupian_list_json");
+        print(Str_MainJSON_URL + "index.php?page=" + (Int_PageCount + 1) + "&mod=tupian_list_json");
         yield return WWW_GetNewsListJsonData;
         if (WWW_GetNewsListJsonData.isDone && string.IsNullOrEmpty(WWW_GetNewsListJsonData.error))
         {
@@ -107,7 +105,7 @@ public class GetIndexTuPianList : MonoBehaviour
             while (Int_ListCount < Arr_NewsList_Text.Length)
             {
                 yield return new WaitForEndOfFrame();
-                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(((Arr_NewsList_Text[Int_ListCount].ToString())));
+                var JSON_ItemNews = Boomlagoon.JSON.JSONObject.Parse(Arr_NewsList_Text[Int_ListCount].ToString());
                 // Odd indexes fill the first slot and even ones the second; a row is built on each
                 // odd index from the pair just read.
                 if (Int_ListCount % 2 == 1)
@@ -134,11 +132,11 @@ public class GetIndexTuPianList : MonoBehaviour
                     // picture and index 1 the even-index one.
                     var Js_TuPianlist_BigpicSetValue = Obj_NewsList_BigPic.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
 
-                    (((Js_TuPianlist_BigpicSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_OnePicURL);
-                    (((Js_TuPianlist_BigpicSetValue[0])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_OnePic_Title;
+                    (Js_TuPianlist_BigpicSetValue[0] as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_OnePicURL);
+                    (Js_TuPianlist_BigpicSetValue[0] as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_OnePic_Title;
 
-                    (((Js_TuPianlist_BigpicSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
-                    (((Js_TuPianlist_BigpicSetValue[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
+                    (Js_TuPianlist_BigpicSetValue[1] as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
+                    (Js_TuPianlist_BigpicSetValue[1] as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
 
                 }
                 // An odd count leaves the last entry unpaired; it gets its own row with only slot
@@ -152,8 +150,8 @@ public class GetIndexTuPianList : MonoBehaviour
                     Obj_NewsList_BigPic_SingleItem.transform.localScale = Vector3.one;
                     var Js_TuPianlist_BigpicSetValue_SingleItem = Obj_NewsList_BigPic_SingleItem.GetComponentsInChildren(typeof(TuPianlist_BigpicSetValue));
 
-                    (((Js_TuPianlist_BigpicSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
-                    (((Js_TuPianlist_BigpicSetValue_SingleItem[1])) as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
+                    (Js_TuPianlist_BigpicSetValue_SingleItem[1] as TuPianlist_BigpicSetValue).Str_BigPicURL = Boo.Lang.Runtime.RuntimeServices.op_Addition(Str_MainJSON_URL, Str_TwoPicURL);
+                    (Js_TuPianlist_BigpicSetValue_SingleItem[1] as TuPianlist_BigpicSetValue).Str_BigPic_Title = Str_TwoPic_Title;
                     Destroy(Js_TuPianlist_BigpicSetValue_SingleItem[0].gameObject);
                 }
                 Int_ListCount++;

@@ -56,7 +56,7 @@ public class ShowTanSuoContent : MonoBehaviour {
 		
 		Tf_NewsPic.gameObject.SetActive(false);
 		
-		Tf_NewsLine.localPosition = Tf_NewsLine.localPosition = new Vector3(Tf_NewsLine.localPosition.x,5f,Tf_NewsLine.localPosition.z);
+		Tf_NewsLine.localPosition = new Vector3(Tf_NewsLine.localPosition.x,5f,Tf_NewsLine.localPosition.z);
 		
 		StartCoroutine("Call_DownLoadNewsContent");
 		
